@@ -1,0 +1,13 @@
+/*
+ * Slides the object along x between -7 and 7 at 2 units per second and keeps its y and z.
+ */
+using UnityEngine;
+
+public class TranslateObject : MonoBehaviour {
+
+    // Update is called once per frame
+    void Update () {
+        transform.position = new Vector3(Mathf.PingPong(Time.time * 2, 14) - 7, transform.position.y, transform.position.z);
+    
+    }
+}
