@@ -72,6 +72,7 @@ public class NPCElement : MonoBehaviour {
                 print(gameObject.name + ":This NPC liked this song");
 
                 PersonalHappiness += .25f;
+                AudioResult = AudioResults.Good;
 
                 GameManager.Instance.Data.Fame = Mathf.Clamp(GameManager.Instance.Data.Fame + 0.1f, 0, 1);
                 GameManager.Instance.Data.Happiness = Mathf.Clamp(GameManager.Instance.Data.Happiness + 0.1f, 0, 1);
@@ -84,6 +85,7 @@ public class NPCElement : MonoBehaviour {
                 
             } else {
                 PersonalHappiness -= .25f;
+                AudioResult = AudioResults.Bad;
                 print(gameObject.name + ":This NPC did not like this song");
 
                 GameManager.Instance.Data.Fame = Mathf.Clamp(GameManager.Instance.Data.Fame + 0.1f, 0, 1);

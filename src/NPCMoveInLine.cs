@@ -71,17 +71,17 @@ public class NPCMoveInLine : MonoBehaviour {
         if (increment) {
             Direction = BardEnums.Directions.North;
             move = new Vector2(0, 1);
+            _currentDist += 1;
             if (_currentDist == distance) {
                 increment = !increment;
             }
-            _currentDist += 1;
         } else {
             Direction = BardEnums.Directions.South;
             move = new Vector2(0, -1);
+            _currentDist -= 1;
             if (_currentDist == 0) {
                 increment = !increment;
             }
-            _currentDist -= 1;
         }
         return move;
     }

@@ -64,6 +64,7 @@ public class SceneEvents : MonoBehaviour
 			}
 			
 			Destroy ( this ) ;
+			break ;
 		}
 		
 		AlreadyRunning = false ;
