@@ -65,7 +65,9 @@ public static class Scenes {
         effect.Hue = camera.AddComponent<CC_HueSaturationValue>();
         effect.Hue.saturation = -50;
         camera.AddComponent<CC_Wiggle>().enabled = false;
-        Set(camera.AddComponent<SmoothFollow>(), "target", player.transform);
+        SmoothFollow follow = camera.AddComponent<SmoothFollow>();
+        Set(follow, "target", player.transform);
+        Set(follow, "heightDamping", 5f);
 
         HUD();
 
