@@ -44,7 +44,11 @@ namespace UnityEngine {
 
         public static void Hold(KeyCode key) => held.Add(key);
 
-        public static void Release(KeyCode key) => held.Remove(key);
+        /// <summary>A key released between frames is down again when next held.</summary>
+        public static void Release(KeyCode key) {
+            held.Remove(key);
+            heldBefore.Remove(key);
+        }
 
         /// <summary>A prefab: an object outside the scene, for Instantiate to copy.</summary>
         public static GameObject Prefab(string name, params Type[] components) => new GameObject(name, true, components);

@@ -1,4 +1,5 @@
 // Drives the example's scenes through the engine stand-in, as a player would.
+using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
@@ -37,9 +38,16 @@ public abstract class Game {
 
     protected static T Find<T>() where T : Object => Object.FindObjectOfType<T>();
 
+    protected static T[] All<T>() where T : Object => Object.FindObjectsOfType<T>();
+
     protected static GameObject Named(string name) => Object.FindObjectsOfType<Transform>().First(t => t.name == name).gameObject;
 
     protected static int Heard(string clip) => Host.Printed.Count(line => line == "♪ " + clip);
 
     protected static T Field<T>(object target, string name) => (T)target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(target);
+}
+
+public class FloatComparer : IEqualityComparer<float> {
+    public bool Equals(float a, float b) => System.Math.Abs(a - b) < 0.001f;
+    public int GetHashCode(float f) => 0;
 }
