@@ -24,7 +24,7 @@ namespace UnityEngine {
         static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
         static readonly List<Routine> routines = new List<Routine>();
         static readonly List<(Object obj, float time)> doomed = new List<(Object, float)>();
-        static readonly Dictionary<(Type, string), MethodInfo> messages = new Dictionary<(Type, string), MethodInfo>();
+        static readonly Dictionary<(Type, string, int), MethodInfo> messages = new Dictionary<(Type, string, int), MethodInfo>();
         static bool endOfFrame;
 
         class Routine {
@@ -35,7 +35,7 @@ namespace UnityEngine {
             public float until;
         }
 
-        public static void Print(string line) {
+        internal static void Print(string line) {
             Printed.Add(line);
             Output(line);
         }
@@ -126,7 +126,7 @@ namespace UnityEngine {
         }
 
         /// <summary>Calls the named message of the component's type or its bases, public or not, when it has one.</summary>
-        public static void Send(Component c, string message, params object[] args) {
+        internal static void Send(Component c, string message, params object[] args) {
             MethodInfo method = Message(c.GetType(), message, args.Length);
             try {
                 method?.Invoke(c, BindingFlags.DoNotWrapExceptions, null, args, null);
@@ -136,11 +136,11 @@ namespace UnityEngine {
         }
 
         internal static MethodInfo Message(Type type, string name, int parameters) {
-            if (messages.TryGetValue((type, name), out MethodInfo found)) return found;
+            if (messages.TryGetValue((type, name, parameters), out MethodInfo found)) return found;
             for (Type t = type; t != null && found == null; t = t.BaseType)
                 found = t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
                     .FirstOrDefault(m => m.Name == name && m.GetParameters().Length == parameters);
-            return messages[(type, name)] = found;
+            return messages[(type, name, parameters)] = found;
         }
 
         internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator steps) {
