@@ -142,44 +142,44 @@ public class DialogExchange : MonoBehaviour {
             switch (requirement.Requirement) {
                 case BardEnums.Requirements.Fame:
                     if (GameManager.Instance.Data.Fame >= requirement.RequirementValue) {
-                        return true;
+                        continue;
                     }
-                    break;
+                    return false;
                 case BardEnums.Requirements.Happiness:
                     if (GameManager.Instance.Data.Happiness >= requirement.RequirementValue) {
-                        return true;
+                        continue;
                     }
-                    break;
+                    return false;
                 case BardEnums.Requirements.Energy:
                     if (GameManager.Instance.Data.Energy >= requirement.RequirementValue) {
-                        return true;
+                        continue;
                     }
-                    break;
+                    return false;
                 case BardEnums.Requirements.PersonalHappiness:
                     if (NPC != null) {
                         if (NPC.PersonalHappiness >= requirement.RequirementValue) {
-                            return true;
+                            continue;
                         }
                     }
-                    break;
+                    return false;
                 case BardEnums.Requirements.Audio:
                     if (NPC != null) {
                         if (NPC.AudioResult == NPCElement.AudioResults.Good) {
-                            return true;
+                            continue;
                         }
                     }
-                    break;
+                    return false;
                 case BardEnums.Requirements.FlagCount:
-                    return true;
+                    continue;
                 case BardEnums.Requirements.None:
-                    return true;
+                    continue;
                 default:
                     break;
             }
         }
 
 
-        return false;
+        return true;
     }
 
     void ProcessRewards(List<RewardStruct> rewards) {

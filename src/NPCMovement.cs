@@ -118,7 +118,8 @@ public class NPCMovement : MonoBehaviour {
                 default:
                     break;
             }
-        } while (Vector2.Distance(potentialPosition, _startingLoc) > rangeLimit);
+        } while (Vector2.Distance(potentialPosition, _startingLoc) > rangeLimit
+            && Vector2.Distance(potentialPosition, _startingLoc) >= Vector2.Distance(_rigidBody.position, _startingLoc));
         return move;
     }
 }

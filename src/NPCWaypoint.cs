@@ -25,6 +25,7 @@ public class NPCWaypoint : MonoBehaviour {
         while (Application.isPlaying) {
             yield return new WaitForSeconds(delay);
 
+            IsWalking = true;
             if (XFirst) {
                 _rigidBody.MovePosition(_rigidBody.position + findWayXFirst());
             } else {

@@ -38,7 +38,10 @@ public class RadialMenuInteract : MonoBehaviour
 
     private void AddForceToPlay()
     {
-        Pressed();
+        if (!pressed)
+        {
+            Pressed();
+        }
     }
 
     // Update is called once per frame

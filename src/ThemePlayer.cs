@@ -48,6 +48,7 @@ public class ThemePlayer : MonoBehaviour
     {
         GameManager.Instance.BardEventSystem.InvokePauseMusic(true);
         PlayingSound = true;
+        StopAllCoroutines();
         StartCoroutine(DelayUnpauseMusic());
     }
 

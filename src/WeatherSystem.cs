@@ -41,6 +41,7 @@ public class WeatherSystem : MonoBehaviour
         else
             ShowSun();
 
+        StopAllCoroutines();
         StartCoroutine(ReleaseWeatherSystem());
     }
 

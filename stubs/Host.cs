@@ -149,6 +149,10 @@ namespace UnityEngine {
             return new Coroutine();
         }
 
+        internal static void StopCoroutines(MonoBehaviour owner) {
+            foreach (Routine r in routines.Where(r => r.owner == owner)) r.done = true;
+        }
+
         static bool Advance(Routine r) {
             try {
                 r.done = !r.steps.MoveNext();
@@ -167,7 +171,7 @@ namespace UnityEngine {
         static void Resume() {
             routines.RemoveAll(r => r.done || r.owner.destroyed);
             foreach (Routine r in routines.ToList())
-                if (!r.owner.destroyed && r.atEndOfFrame == endOfFrame && Frame >= r.frame && Time.time + 0.001f >= r.until)
+                if (!r.done && !r.owner.destroyed && r.atEndOfFrame == endOfFrame && Frame >= r.frame && Time.time + 0.001f >= r.until)
                     Advance(r);
         }
 

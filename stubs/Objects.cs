@@ -99,6 +99,8 @@ namespace UnityEngine {
     public class MonoBehaviour : Behaviour {
         public Coroutine StartCoroutine(IEnumerator routine) => Host.StartCoroutine(this, routine);
 
+        public void StopAllCoroutines() => Host.StopCoroutines(this);
+
         public static void print(object message) => Debug.Log(message);
     }
 

@@ -31,9 +31,11 @@ public class SongTests : Game {
     }
 
     [Fact]
-    public void ClosingTheRingWithNothingSelectedPlaysNoSong() {
+    public void ClosingTheRingWithNothingSelectedPlaysNoSongAndAForcedSongOpensNoSecondRing() {
         AfterIntro();
         Press(KeyCode.Space);
+        Events.InvokeAddForceToPlay();
+        Assert.Equal(7, All<RadialButton>().Length);
         Press(KeyCode.Space);
         Assert.Empty(All<RadialButton>());
         Assert.Equal(0, Heard("Pluck"));

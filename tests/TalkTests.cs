@@ -76,6 +76,11 @@ public class TalkTests : Game {
             Press(KeyCode.Return);
             Assert.Empty(talk.DialogEvents);
         }
+        Only(BardEnums.Requirements.Fame);
+        talk.DialogEvents[0].Requirements.Add(new RequirementStruct { Requirement = BardEnums.Requirements.Happiness, RequirementValue = 0.7f });
+        Data.Happiness = 0.5f;
+        Press(KeyCode.Return);
+        Assert.Single(talk.DialogEvents);
     }
 
     [Fact]

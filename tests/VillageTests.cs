@@ -79,6 +79,9 @@ public class VillageTests : Game {
             seen.Add(villager.position);
         }
         Assert.True(seen.Count > 2);
+        villager.position = new Vector3(5, 0);
+        Assert.True(System.Threading.Tasks.Task.Run(() => Host.Run(8)).Wait(5000));
+        Assert.True(Vector3.Distance(villager.position, new Vector3(2, 0)) <= 1);
 
         Events.InvokeSetDialogState(true);
         Host.Run(2);
@@ -112,6 +115,7 @@ public class VillageTests : Game {
         farmer.XFirst = xFirst;
         Host.Run(firstSteps + 0.5f);
         Assert.Equal(new Vector3(cornerX, cornerY), farmer.transform.position);
+        Assert.True(farmer.IsWalking);
         Host.Run(10);
         Assert.Equal(new Vector3(6, 3), farmer.transform.position);
         Assert.False(farmer.IsWalking);
