@@ -17,11 +17,11 @@ public class BardEvents : MonoBehaviour
 	public event ForceWeatherHandler ForceWeather ;
 
 	//	Set Day Or Night
-	public delegate void ChangeDayModeHandler ( bool isDay ) ;
+	public delegate void ChangeDayTimeHandler ( bool isDay ) ;
 	/// <summary>
 	/// True means day and false means night. CameraEffect starts the matching colour fade.
 	/// </summary>
-	public event ChangeDayModeHandler ChangeDayTime ;
+	public event ChangeDayTimeHandler ChangeDayTime ;
 
 	//	Force To Play
 	public delegate void AddForceToPlayHandler () ;
@@ -114,7 +114,7 @@ public class BardEvents : MonoBehaviour
 	/// <summary>
 	/// Raises PlayMusic, which AudioManager handles by swapping the music clip.
 	/// </summary>
-	public void InvokeMusicSound ( BardEnums.MusicTypes MusicType )
+	public void InvokePlayMusic ( BardEnums.MusicTypes MusicType )
 	{
 		if ( PlayMusic != null )
 		{

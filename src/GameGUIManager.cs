@@ -37,9 +37,9 @@ public class GameGUIManager : MonoBehaviour {
     // Use this for initialization
     public void Start () {
         if (GameManager.Instance.Data.Happiness > 0.5f) {
-            GameManager.Instance.BardEventSystem.InvokeMusicSound(BardEnums.MusicTypes.HappyCity);
+            GameManager.Instance.BardEventSystem.InvokePlayMusic(BardEnums.MusicTypes.HappyCity);
         } else {
-            GameManager.Instance.BardEventSystem.InvokeMusicSound(BardEnums.MusicTypes.SadCity);
+            GameManager.Instance.BardEventSystem.InvokePlayMusic(BardEnums.MusicTypes.SadCity);
         }
 
         AddListeners();

@@ -16,7 +16,7 @@ public class MenuGUI : MonoBehaviour {
         LeanTween.scale(Panel, new Vector3(0.8f, 0.8f, 0.8f), 1f).loopType = LeanTweenType.pingPong;
         LeanTween.rotate(Panel, new Vector3(0f, 0f, -5), 1f).loopType = LeanTweenType.pingPong;
 
-        GameManager.Instance.BardEventSystem.InvokeMusicSound(BardEnums.MusicTypes.Menu);
+        GameManager.Instance.BardEventSystem.InvokePlayMusic(BardEnums.MusicTypes.Menu);
     }
 
     public void Quit() {

@@ -11,7 +11,7 @@ public class EventsAndMusicTests : Game {
         events.InvokeChangeDayTime(true);
         events.InvokeAddForceToPlay();
         events.InvokePlaySound(BardEnums.AudioTypes.Pop);
-        events.InvokeMusicSound(BardEnums.MusicTypes.Room);
+        events.InvokePlayMusic(BardEnums.MusicTypes.Room);
         events.InvokePauseMusic(true);
         events.InvokeSetDialogState(true);
         events.InvokeAddDialog(null);
@@ -32,7 +32,7 @@ public class EventsAndMusicTests : Game {
         events.InvokeChangeDayTime(false);
         events.InvokeAddForceToPlay();
         events.InvokePlaySound(BardEnums.AudioTypes.Pop);
-        events.InvokeMusicSound(BardEnums.MusicTypes.Room);
+        events.InvokePlayMusic(BardEnums.MusicTypes.Room);
         events.InvokePauseMusic(true);
         events.InvokeSetDialogState(false);
         events.InvokeAddDialog(dialog);
@@ -69,7 +69,7 @@ public class EventsAndMusicTests : Game {
             [BardEnums.MusicTypes.Room] = "NightHappyCityMusic", [BardEnums.MusicTypes.SadCity] = "SadCityMusic",
         };
         foreach (var track in tracks) {
-            Events.InvokeMusicSound(track.Key);
+            Events.InvokePlayMusic(track.Key);
             Assert.Equal(track.Value, music.clip.name);
         }
 
