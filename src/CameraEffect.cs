@@ -142,7 +142,7 @@ public class CameraEffect : MonoBehaviour
 	// Use this for initialization
 	void Start ()
 	{
-		UpdateStuff () ;
+		UpdatePixelateAndSaturation () ;
 		AddListeners () ;
 	}
 	
@@ -164,7 +164,7 @@ public class CameraEffect : MonoBehaviour
 	// Update is called once per frame
 	void Update ()
 	{
-		UpdateStuff () ;
+		UpdatePixelateAndSaturation () ;
 	}
 	
 	private void ChangeDayTime ( bool IsDay )
@@ -173,7 +173,7 @@ public class CameraEffect : MonoBehaviour
 		IsDayTime = IsDay ;
 	}
 
-	private void UpdateStuff ()
+	private void UpdatePixelateAndSaturation ()
 	{
 		// Fame 0.5 gives a scale target of 250 + 200 = 450. Happiness 0.4 gives a saturation
 		// target of -50 + 20 = -30.

@@ -82,7 +82,7 @@ public class DialogExchange : MonoBehaviour {
 
     // Update is called once per frame
     void Update () {
-        SetCheckPlayer();
+        FindPlayer();
 
         if (!Available) {
             return;
@@ -211,7 +211,7 @@ public class DialogExchange : MonoBehaviour {
         }
     }
 
-    void SetCheckPlayer() {
+    void FindPlayer() {
         if (Player == null) {
             GameObject player = GameObject.FindGameObjectWithTag("Player");
             if (player != null) {

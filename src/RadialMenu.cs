@@ -6,20 +6,20 @@ public class RadialMenu : MonoBehaviour
     public RadialButton selected;
     public AudioClip Pluck;
 
-    public void spawnButtons(RadialMenuInteract obj)
+    public void spawnButtons(RadialMenuInteract interact)
     {
-        for (int i = 0; i < obj.options.Length; i++)
+        for (int i = 0; i < interact.options.Length; i++)
         {
             RadialButton button = Instantiate(buttonPrefab);
             button.transform.SetParent(transform, false);
-            float angle = Mathf.PI * 2 / obj.options.Length * i;
+            float angle = Mathf.PI * 2 / interact.options.Length * i;
 
             float x = Mathf.Sin(angle);
             float y = Mathf.Cos(angle);
             button.transform.localPosition = new Vector3(x, y, 0) * 250;
-            button.circle.color = obj.options[i].color;
-            button.icon.sprite = obj.options[i].sprite;
-            button.title.text = obj.options[i].title;
+            button.circle.color = interact.options[i].color;
+            button.icon.sprite = interact.options[i].sprite;
+            button.title.text = interact.options[i].title;
             button.myMenu = this;
         }
     }

@@ -17,13 +17,13 @@ public class RadialMenuSpawner : MonoBehaviour
         }
     }
 
-    public void SpawnMenu(RadialMenuInteract obj)
+    public void SpawnMenu(RadialMenuInteract interact)
     {
         RadialMenu menuInstance = Instantiate(menuPrefab);
         menuInstance.transform.SetParent(transform, true);
         menuInstance.transform.position = transform.position;
         Debug.Log(menuInstance.transform.position.x + ":" +  menuInstance.transform.position.y + ":" +  menuInstance.transform.position.z);
-        menuInstance.spawnButtons(obj);
+        menuInstance.spawnButtons(interact);
     }
 
     /// <summary>

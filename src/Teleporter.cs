@@ -13,7 +13,7 @@ public class Teleporter : MonoBehaviour
         }
     }
 
-    private void DoTeleport(Transform tobj)
+    private void DoTeleport(Transform player)
     {
         CameraEffect FuzzyOverlay = FindObjectOfType<CameraEffect>();
 
@@ -22,6 +22,6 @@ public class Teleporter : MonoBehaviour
 
         GameManager.Instance.BardEventSystem.InvokePlaySound(BardEnums.AudioTypes.Teleport);
 
-        tobj.transform.position = Target.position;
+        player.transform.position = Target.position;
     }
 }

@@ -21,6 +21,6 @@ public static class TileRegistry {
 	// Returns the TileElement at X and Y.
 	public static TileElement FindTile(int X, int Y)
 	{
-		return _tileList.FirstOrDefault<TileElement>(x => x.X==X && x.Y == Y);
+		return _tileList.FirstOrDefault(tile => tile.X==X && tile.Y == Y);
 	}
 }
