@@ -14,7 +14,7 @@ public class CC_Posterize : CC_Base {
 	protected virtual void OnRenderImage(RenderTexture source, RenderTexture destination) {
 
 		//render the source to the destination using the material of our component
-		material.SetFloat("_Levels", (float)levels);
+		material.SetFloat("_Levels", levels);
 		Graphics.Blit(source, destination, material);
 	}
 }

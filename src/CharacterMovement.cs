@@ -1,7 +1,6 @@
 using UnityEngine;
 
 public class CharacterMovement : MonoBehaviour {
-    private Vector3 _newLoc;
     public float cooldownMovement = 0.15f;
     private float _timePassed;
     public AudioSource footsteps;

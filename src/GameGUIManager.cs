@@ -109,10 +109,10 @@ public class GameGUIManager : MonoBehaviour {
         ShowingToast = true;
         GameManager.Instance.BardEventSystem.InvokePlaySound(BardEnums.AudioTypes.Toast);
         while (ShowingToast) {
-            ToastPanel.gameObject.SetActive(true);
+            ToastPanel.SetActive(true);
             ToastMessage.text = message;
             yield return new WaitForSeconds(3);
-            ToastPanel.gameObject.SetActive(false);
+            ToastPanel.SetActive(false);
             ShowingToast = false;
         }
     }

@@ -78,7 +78,7 @@ public class NPCElement : MonoBehaviour {
                 GameManager.Instance.Data.Happiness = Mathf.Clamp(GameManager.Instance.Data.Happiness + 0.1f, 0, 1);
 
 
-                EnableWhenAudioGood.gameObject.SetActive(true);
+                EnableWhenAudioGood.SetActive(true);
 
                 GameManager.Instance.CheckHappiness();
                 GameManager.Instance.BardEventSystem.InvokePlaySound(BardEnums.AudioTypes.Reward);
@@ -92,7 +92,7 @@ public class NPCElement : MonoBehaviour {
                 GameManager.Instance.Data.Happiness = Mathf.Clamp(GameManager.Instance.Data.Happiness - 0.1f, 0, 1);
 
 
-                EnableWhenAudioBad.gameObject.SetActive(true);
+                EnableWhenAudioBad.SetActive(true);
 
                 GameManager.Instance.CheckHappiness();
             }

@@ -15,7 +15,6 @@ public class NPCMoveInLine : MonoBehaviour {
 
     public NPCAnimatorScript NPCAnimator;
     private Rigidbody2D _rigidBody;
-    private Vector2 move;
 
     // Use this for initialization
     void Start () {

@@ -12,7 +12,6 @@ public class NPCWaypoint : MonoBehaviour {
     public BardEnums.Directions Direction = BardEnums.Directions.None;
     public NPCAnimatorScript NPCAnimator;
     private Rigidbody2D _rigidBody;
-    private Vector2 move;
 
     // Use this for initialization
     void Start () {

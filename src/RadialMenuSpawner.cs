@@ -31,6 +31,6 @@ public class RadialMenuSpawner : MonoBehaviour
     /// </summary>
     public void Destroy()
     {
-        transform.gameObject.transform.GetChild(0).GetComponent<RadialMenu>().destroy();
+        transform.GetChild(0).GetComponent<RadialMenu>().destroy();
     }
 }

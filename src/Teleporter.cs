@@ -22,6 +22,6 @@ public class Teleporter : MonoBehaviour
 
         GameManager.Instance.BardEventSystem.InvokePlaySound(BardEnums.AudioTypes.Teleport);
 
-        player.transform.position = Target.position;
+        player.position = Target.position;
     }
 }
