@@ -32,8 +32,8 @@ public class RadialButton : MonoBehaviour, IPointerEnterHandler, IPointerExitHan
     public void OnPointerClick(PointerEventData eventData)
     {
         myMenu.selected = this;
-        RadialButton[] arr = FindObjectsOfType<RadialButton>();
-        foreach(RadialButton button in arr)
+        RadialButton[] buttons = FindObjectsOfType<RadialButton>();
+        foreach(RadialButton button in buttons)
         {
             if(button.myMenu.selected != button)
                 button.resetColor();
